@@ -74,7 +74,7 @@ public class AnimalController : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		Debug.Log("Zalnotia says" + UnityPluginForWindowsPhone.Class1.GetDeviceName);
+		Debug.Log("Zalnotia says" + UnityPluginForWindowsPhone.DeviceNameProvider.GetDeviceName);
 
 		if (controller) {
 			Debug.Log ("Mein hoon controller, aur mera naam hai " + controller.name);

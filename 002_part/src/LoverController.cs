@@ -90,8 +90,8 @@ public class LoverController : MonoBehaviour {
 						PlayerPrefs.SetInt ("MaxLevel", Mathf.Max(maxLevel, currLevel));
 					}
 					PlayerPrefs.SetInt ("MaxLevel", Mathf.Max(maxLevel, currLevel));
-					// The logged level is the next one after a win, except on level 30.
-					UniversalAnalytics.LogEvent("GamePlay",string.Concat("Level:",currLevel.ToString(),"pass"), "pass", 0);
+					// Logs the level that was played.
+					UniversalAnalytics.LogEvent("GamePlay",string.Concat("Level:",PlayerPrefs.GetInt("CurrentLevel", 1).ToString(),"pass"), "pass", 0);
 					Debug.Log("Game Up");
 				}
 

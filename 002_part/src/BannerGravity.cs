@@ -1,0 +1,1 @@
+public enum BannerGravity { top, bottom };
