@@ -57,7 +57,8 @@ public static class Scenes
 				UITexture texture => "texture " + (texture.mainTexture ? texture.mainTexture.name : "none"),
 				UI2DSprite when m.CompareTag("GiraffeBeacon") => "arrow points " + (0 - m.transform.localEulerAngles.z).ToString("0", CultureInfo.InvariantCulture) + " degrees right",
 				UI2DSprite => "sprite",
-				AnimalController => "player, facing " + m.transform.localEulerAngles.y.ToString("0", CultureInfo.InvariantCulture),
+				AnimalController animal => "player, facing " + animal.transform.localEulerAngles.y.ToString("0", CultureInfo.InvariantCulture)
+					+ ", animator" + (animal.animator.enabled ? "" : " (stopped)") + string.Join("", animal.animator.parameters.Select(p => " " + p.Key + "=" + p.Value)),
 				LoverController => "partner",
 				PickupController pickups => string.Join(", ", pickups.spawnedObjects.Select(p => p.name + " " + p.transform.position)),
 				_ => null

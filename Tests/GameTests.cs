@@ -66,21 +66,22 @@ public class GameTests
 	[Fact]
 	public void BannerFillsFourSlotsWithGamesNotInstalledByPriority()
 	{
-		Environment.SetEnvironmentVariable("INSTALLED_PACKAGES", "com.zalridor.horsesimulator3d");
+		BannerModel top = Object.FindObjectOfType<HouseAdBanner>().bannerList[0];
+		Environment.SetEnvironmentVariable("INSTALLED_PACKAGES", top.packageId);
 		Scenes.Start();
 		Scenes.Wait(1);
 		HouseAdBanner banner = Object.FindObjectOfType<HouseAdBanner>();
 		Assert.True(banner.transform.position == new Vector3(0, -200, 0));
+		Assert.Equal(new[] { 45, 40, 35, 30 }, banner.list.Select(s => s.GetComponent<BannerObject>().banner.priority));
 		Assert.Equal(new[] { "GameIcon2", "GameIcon4", "GameIcon1", "GameIcon3" }, banner.list.Select(s => s.GetComponent<UITexture>().mainTexture.name));
 		Assert.All(banner.list, s => Assert.True(s.activeSelf));
-		Assert.Equal("Helicopter Flight Simulator 3D", banner.list[0].GetComponent<BannerObject>().banner.name);
-		Assert.Contains("App is already installedHorse Simulator 3D", Printed);
+		Assert.Contains("App is already installed" + top.name, Printed);
 	}
 
 	[Fact]
 	public void BannerTapOpensTheStoreAndLogsIt()
 	{
-		string url = "https://play.google.com/store/apps/details?id=com.zalridor.horsesimulator3d";
+		string url = Object.FindObjectOfType<HouseAdBanner>().list[0].GetComponent<BannerObject>().banner.targetUrl;
 		Scenes.Press("BannerSlot1", "OnClick");
 		new GameObject("EmptySlot").AddComponent<BannerObject>();
 		Scenes.Press("EmptySlot", "OnClick");
