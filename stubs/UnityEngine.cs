@@ -99,6 +99,7 @@ namespace UnityEngine
 		{
 			var copy = new GameObject(name) { tag = tag, activeSelf = activeSelf };
 			map[this] = copy;
+			map[transform] = copy.transform;
 			copy.transform.parent = parent;
 			copy.transform.localPosition = transform.localPosition;
 			copy.transform.localEulerAngles = transform.localEulerAngles;
