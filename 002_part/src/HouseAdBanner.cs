@@ -139,9 +139,9 @@ public class HouseAdBanner : MonoBehaviour {
         // and z are forced to 0.
         if (gravity == BannerGravity.bottom)
         {
-            gameObject.transform.position = new Vector3(0, -gameObject.transform.position.y, 0);
+            gameObject.transform.localPosition = new Vector3(0, -gameObject.transform.localPosition.y, 0);
 
-            gameObject.GetComponent<TweenPosition>().from = gameObject.transform.position;
+            gameObject.GetComponent<TweenPosition>().from = gameObject.transform.localPosition;
             gameObject.GetComponent<TweenPosition>().to = new Vector3(0, -gameObject.GetComponent<TweenPosition>().to.y, 0);
         }
 
