@@ -59,7 +59,7 @@ public class CrossPromoSplashScript : BaseMenu
                 bool isInstalled = true;
 
                 AndroidJavaObject currentActivity = null;
-                AndroidJavaObject toastExample = null;
+                AndroidJavaObject nuttyAds = null;
 
 
                 try
@@ -77,10 +77,10 @@ public class CrossPromoSplashScript : BaseMenu
 
                         if (jc != null)
                         {
-                            toastExample = jc.CallStatic<AndroidJavaObject>("getInstance");
+                            nuttyAds = jc.CallStatic<AndroidJavaObject>("getInstance");
 
-                            if (toastExample == null) { Debug.Log("JORDAN: toastExample is null"); }
-                            isInstalled = toastExample.Call<bool>("isApplicationInstalled", currentActivity, bannerList[i].packageId);
+                            if (nuttyAds == null) { Debug.Log("JORDAN: nuttyAds is null"); }
+                            isInstalled = nuttyAds.Call<bool>("isApplicationInstalled", currentActivity, bannerList[i].packageId);
                         }
                     }
 

@@ -11,7 +11,7 @@ public class EnergyController : PickupController {
 	/// <summary>
 	/// Energy pickups use the spawn points of the level the player animal holds.
 	/// </summary>
-	public override void InitializeSpwanPoints()
+	public override void InitializeSpawnPoints()
 	{
 		GameObject obj = GameObject.FindGameObjectWithTag ("Player");
 		
@@ -57,9 +57,9 @@ public class EnergyController : PickupController {
 
 		}
 
-		Component halloInheritsTheFunction =  obj.GetComponent("PlayerRelativeControl");
+		Component playerControl =  obj.GetComponent("PlayerRelativeControl");
 		// Tells the player's control script that energy was restored.
-		halloInheritsTheFunction.gameObject.SendMessage("resetEnergy"); 
+		playerControl.gameObject.SendMessage("resetEnergy"); 
 
 		animal.animator.SetFloat ("EnergyLevel", animal.energyMeter);
 

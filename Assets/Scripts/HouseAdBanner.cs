@@ -148,18 +148,17 @@ public class HouseAdBanner : MonoBehaviour {
         Debug.Log("House Ad Banner Initiated");
         try
         {
-            int installedAppsCounter = 0;
+            int filledSlots = 0;
             for (int i = 0; i < bannerList.Length;i++)
             {
-                // At most four games are shown, so list needs at least four slots. The counter
-                // counts filled slots, not installed apps.
-                if (installedAppsCounter >= 4)
+                // At most four games are shown, so list needs at least four slots.
+                if (filledSlots >= 4)
                     return;
                 // This defaults to true, so an exception during the check leaves the game hidden.
                 bool isInstalled = true;
 
                 AndroidJavaObject currentActivity = null;
-                AndroidJavaObject toastExample = null;
+                AndroidJavaObject nuttyAds = null;
 
 
                 try
@@ -176,10 +175,10 @@ public class HouseAdBanner : MonoBehaviour {
                     {
                             if (jc != null)
                             {
-                                toastExample = jc.CallStatic<AndroidJavaObject>("getInstance");
+                                nuttyAds = jc.CallStatic<AndroidJavaObject>("getInstance");
 
-                                if (toastExample == null) { Debug.Log("JORDAN: toastExample is null"); }
-                                isInstalled = toastExample.Call<bool>("isApplicationInstalled", currentActivity, bannerList[i].packageId);
+                                if (nuttyAds == null) { Debug.Log("JORDAN: nuttyAds is null"); }
+                                isInstalled = nuttyAds.Call<bool>("isApplicationInstalled", currentActivity, bannerList[i].packageId);
                             }
                     }
 
@@ -187,10 +186,10 @@ public class HouseAdBanner : MonoBehaviour {
                     {
                            // Slots fill from index 0 with no gaps. Unused slots are left in
                            // whatever state they already had.
-                           list[installedAppsCounter].gameObject.GetComponent<BannerObject>().banner = bannerList[i];
-                        list[installedAppsCounter].gameObject.GetComponent<UITexture>().mainTexture = bannerList[i].texture.mainTexture;
-                        list[installedAppsCounter].SetActive(true);
-                        installedAppsCounter++;
+                           list[filledSlots].gameObject.GetComponent<BannerObject>().banner = bannerList[i];
+                        list[filledSlots].gameObject.GetComponent<UITexture>().mainTexture = bannerList[i].texture.mainTexture;
+                        list[filledSlots].SetActive(true);
+                        filledSlots++;
                     }
                         else
                         {

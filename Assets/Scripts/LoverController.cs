@@ -79,9 +79,9 @@ public class LoverController : MonoBehaviour {
 						gameUpReplayButton.transform.localPosition = new Vector3(-9.57f, gameUpReplayButton.transform.localPosition.y, gameUpReplayButton.transform.localPosition.z);
 					}
 
-					Component halloInheritsTheFunction =  obj.GetComponent("PlayerRelativeControl");
+					Component playerControl =  obj.GetComponent("PlayerRelativeControl");
 					// Stops player input once the level is won.
-					halloInheritsTheFunction.gameObject.SendMessage("disableScript"); 
+					playerControl.gameObject.SendMessage("disableScript"); 
 
 					animal.animator.SetBool("isIdle",true);
 					// Unlocks the next level without lowering a higher existing MaxLevel.

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class OrbController : PickupController {
 
-	public override void InitializeSpwanPoints()
+	public override void InitializeSpawnPoints()
 	{
 		this.spawnPoints = FindObjectOfType<AnimalController>().level.orbSpawnPoints;
 	}

@@ -22,7 +22,7 @@ public class PickupController : MonoBehaviour {
 
 	private Vector3 lastPickupPosition;
 
-	public virtual void InitializeSpwanPoints()
+	public virtual void InitializeSpawnPoints()
 	{
 	}
 
@@ -33,7 +33,7 @@ public class PickupController : MonoBehaviour {
 	public void SpawnPickup()
 	{
 		if (spawnPoints == null || spawnPoints.Length == 0) {
-			InitializeSpwanPoints();
+			InitializeSpawnPoints();
 		}
 		GameObject pickup = (GameObject)Instantiate(pickupPrefab);
 		pickup.transform.position = spawnPoints[nextSpawnPoint++ % spawnPoints.Length].transform.position;
