@@ -147,9 +147,6 @@ public static class Scenes
 
 	static void GamePlay()
 	{
-		Camera camera = Add<Camera>("MainCamera");
-		camera.gameObject.tag = "MainCamera";
-		camera.transform.position = new Vector3(0, 10, -10);
 		Sounds();
 
 		HUDRenderer hud = Add<HUDRenderer>("HUD");

@@ -197,11 +197,6 @@ namespace UnityEngine
 
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
-		public static float Angle(Vector3 from, Vector3 to)
-		{
-			double cos = (from.x * to.x + from.y * to.y + from.z * to.z) / (from.magnitude * to.magnitude);
-			return (float)(Math.Acos(Math.Clamp(cos, -1, 1)) * Mathf.Rad2Deg);
-		}
 		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", x, y, z); }
 	}
 
@@ -231,11 +226,6 @@ namespace UnityEngine
 		public static float horizontal, vertical;
 		public static bool GetMouseButtonUp(int button) { return mouseUp && button == 0; }
 		public static float GetAxis(string axisName) { return axisName == "Horizontal" ? horizontal : axisName == "Vertical" ? vertical : 0; }
-	}
-
-	public class Camera : Component
-	{
-		public static Camera main { get { return GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>(); } }
 	}
 
 	// A sphere about the object's position.

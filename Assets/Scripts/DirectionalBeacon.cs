@@ -38,22 +38,15 @@ public class DirectionalBeacon : MonoBehaviour {
 			return;
 		}
 
-		var forward = target.transform.forward;
-		var up = beacon.transform.forward;
-		
-		var cameraDir = target.transform.position - Camera.main.transform.position;
-		
-		var angle = Vector3.Angle(cameraDir, beacon.transform.forward);
-
 		Vector3 relativePoint = beacon.transform.InverseTransformPoint(target.transform.position);
 		
 		// Yaw of the target in the animal's local space: a target straight ahead gives 0, one
 		// directly to the right gives 90.
-		float angle2 = Mathf.Atan2(relativePoint.x, relativePoint.z) * Mathf.Rad2Deg;
+		float angle = Mathf.Atan2(relativePoint.x, relativePoint.z) * Mathf.Rad2Deg;
 		
 		// Negated because the arrow spins around its own z axis in the opposite sense to the
 		// computed yaw.
-		arrow.transform.localEulerAngles = new Vector3(arrow.transform.localEulerAngles.x,arrow.transform.localEulerAngles.y, -angle2);
+		arrow.transform.localEulerAngles = new Vector3(arrow.transform.localEulerAngles.x,arrow.transform.localEulerAngles.y, -angle);
 
 		if(GameManager.Instance.isGameUp)
 		{

@@ -17,12 +17,12 @@ public class HUDRenderer : MonoBehaviour
 	/// </summary>
 	void Awake(){
 		int currLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
-		GameObject g = (GameObject)Instantiate(Resources.Load("Prefabs/Levels/Level"+currLevel, typeof(GameObject)));
+		Instantiate(Resources.Load("Prefabs/Levels/Level"+currLevel, typeof(GameObject)));
 	   
 		int currAnimal = PlayerPrefs.GetInt("CurrentAnimal", 1);  // 1 is played by default
 
 		
-		GameObject animalObject = (GameObject)Instantiate(Resources.Load("Prefabs/Zebra/Zebra"+currAnimal, typeof(GameObject)));
+		Instantiate(Resources.Load("Prefabs/Zebra/Zebra"+currAnimal, typeof(GameObject)));
 
 
 		UniversalAnalytics.LogScreenView("GamePlay");

@@ -29,7 +29,7 @@ public class BannerModel
         texture = null;
     }
 
-    public BannerModel(string target, string n, string image, string pack, int pr,int id,UITexture text)
+    public BannerModel(string target, string n, string image, string pack, int pr,int id,UITexture texture)
     {
         targetUrl = target;
         name = n;
@@ -37,7 +37,7 @@ public class BannerModel
         packageId = pack;
         priority = pr;
         this.id = id;
-        texture = text;
+        this.texture = texture;
 
     }
 }

@@ -57,8 +57,6 @@ public class LoverController : MonoBehaviour {
 			}
 	
 			AnimalController animal = obj.gameObject.GetComponent<AnimalController>();
-
-			animal = obj.gameObject.GetComponent<AnimalController>();
 		
 			if (animal == null) {
 				Debug.LogError("animal not found");
